@@ -20,6 +20,11 @@ public class SoundDatabase : MonoBehaviour {
 	}
 
 	void Update () {
+		// Inspector toggle that scales the clips once and then resets itself.
+		if (makeLouderNow) {
+			MakeAudioLouder();
+			makeLouderNow = false;
+		}
 	}
 	
 	/// <summary>

@@ -32,6 +32,11 @@ public class SpeechRandomGenerator : MonoBehaviour {
 
 	// Update is called once per frame
 	void Update () {
+		// Inspector toggle that runs the test once and then resets itself.
+		if (testAllNow) {
+			RunTestAll();
+			testAllNow = false;
+		}
 	}
 
 	/// <summary>
