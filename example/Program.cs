@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
+using System.Reflection;
 using UnityEngine;
 
 public static class Program
@@ -52,11 +53,18 @@ public static class Program
 					Engine.Step(FrameTime);
 					break;
 				case "tick":
-					foreach (MonoBehaviour script in UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>().Where(s => s.gameObject == house[words[1]]))
+					MonoBehaviour script = UnityEngine.Object.FindObjectsOfType(typeof(MonoBehaviour)).Cast<MonoBehaviour>()
+						.FirstOrDefault(s => s.gameObject == house[words[1]] && s.GetType().GetField(words[2]) != null);
+					if (script == null)
 					{
-						script.GetType().GetField(words[2])?.SetValue(script, true);
+						Console.WriteLine("no such field");
+						break;
 					}
+					FieldInfo field = script.GetType().GetField(words[2]);
+					field.SetValue(script, true);
 					Engine.Step(FrameTime);
+					// A toggle that acted unticks itself.
+					Console.WriteLine(words[2] + " is " + field.GetValue(script) + " after a frame");
 					break;
 				default:
 					if (Enum.TryParse(words[0], out KeyCode key)) Engine.keys.Add(key);
