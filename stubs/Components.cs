@@ -70,9 +70,8 @@ namespace UnityEngine
 		public bool isTrigger;
 
 		internal virtual Vector3 halfSize => Vector3.zero;
-		internal Vector3 Min(float grow) => transform.position + Center() - halfSize - new Vector3(grow, grow, grow);
-		internal Vector3 Max(float grow) => transform.position + Center() + halfSize + new Vector3(grow, grow, grow);
-		internal virtual Vector3 Center() => Vector3.zero;
+		internal Vector3 Min(float grow) => transform.position - halfSize - new Vector3(grow, grow, grow);
+		internal Vector3 Max(float grow) => transform.position + halfSize + new Vector3(grow, grow, grow);
 
 		internal bool Overlaps(Collider other)
 		{
@@ -87,11 +86,9 @@ namespace UnityEngine
 
 	public class BoxCollider : Collider
 	{
-		public Vector3 center;
 		public Vector3 size = new Vector3(1, 1, 1);
 
 		internal override Vector3 halfSize => size / 2;
-		internal override Vector3 Center() => center;
 	}
 
 	public class CapsuleCollider : Collider
