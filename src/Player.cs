@@ -228,6 +228,7 @@ public class Player : MonoBehaviour
 	IEnumerator MoveWeaponTowardsPlayer(GameObject weapon)
 	{
 		Destroy(weapon.rigidbody); // instantaneous, so rigidbody can be removed now
+		Destroy(weapon.collider); // so the ray no longer finds it and a second E cannot pick it up again
 		
 		// Stops within 0.1 units, because MoveTowards could otherwise leave the loop waiting on an
 		// exact match.

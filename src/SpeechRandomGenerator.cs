@@ -60,7 +60,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 			weaponsList.Add(weapon);
 		}
 		for (int i = 0; i < weapons.Length; i++) {
-			int randomIndex = (int)UnityEngine.Random.Range(0.0f, weaponsList.Count);
+			int randomIndex = UnityEngine.Random.Range(0, weaponsList.Count);
 			weapons[i] = weaponsList[randomIndex];
 			weaponsList.RemoveAt(randomIndex);
 		}
@@ -74,7 +74,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 		}
 		
 		// At least one WeaponSpawnPoint must exist in the scene.
-		WeaponSpawnPoint currentSpawnPoint = spawnPoints[(int)UnityEngine.Random.Range(0.0f, spawnPoints.Count)];
+		WeaponSpawnPoint currentSpawnPoint = spawnPoints[UnityEngine.Random.Range(0, spawnPoints.Count)];
 		Instantiate(weapons[0], currentSpawnPoint.transform.position, weapons[0].transform.rotation);
 	}
 	
@@ -87,7 +87,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 		
 		rooms = new Room[roomsList.Count];
 		for (int i = 0; i < rooms.Length; i++) {
-			int randomIndex = (int)UnityEngine.Random.Range(0.0f, roomsList.Count);
+			int randomIndex = UnityEngine.Random.Range(0, roomsList.Count);
 			rooms[i] = roomsList[randomIndex];
 			roomsList.RemoveAt(randomIndex);
 		}
@@ -135,7 +135,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 			return null;
 		}
 
-		Speech randomSpeech = availableSpeeches[(int)UnityEngine.Random.Range(0.0f, availableSpeeches.Count)];
+		Speech randomSpeech = availableSpeeches[UnityEngine.Random.Range(0, availableSpeeches.Count)];
 		return randomSpeech;
 	}
 	
@@ -164,6 +164,10 @@ public class SpeechRandomGenerator : MonoBehaviour {
 	{
 		foreach (Speech speech in speeches) 
 		{
+			// No speech is bound when ChooseRandomSpeeches found the counts different.
+			if (speech.npc == null) {
+				continue;
+			}
 			string whereWereYou = speech.whereWereYou[UnityEngine.Random.Range(0, speech.whereWereYou.Length)];
 			string whoDoYouThinkDidIt = speech.whoDoYouThinkDidIt[UnityEngine.Random.Range(0, speech.whoDoYouThinkDidIt.Length)];
 			string actingSuspiciously = speech.actingSuspiciously[UnityEngine.Random.Range(0, speech.actingSuspiciously.Length)];

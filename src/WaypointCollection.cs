@@ -30,7 +30,8 @@ public class WaypointCollection : MonoBehaviour {
 	}
 	
 	/// <summary>
-	/// Reserves a random free waypoint for npc. It stays taken until ReleaseWaypoint.
+	/// Reserves a random free waypoint for npc. It stays taken until ReleaseWaypoint. Null while
+	/// every waypoint is taken.
 	/// </summary>
 	public Waypoint GetRandomWaypoint(Npc npc)
 	{
@@ -49,7 +50,11 @@ public class WaypointCollection : MonoBehaviour {
 			}
 		}
 		
-		Waypoint randomWaypoint = availableWaypoints[(int)UnityEngine.Random.Range(0.0f, availableWaypoints.Count)];
+		if (availableWaypoints.Count == 0) {
+			return null;
+		}
+		
+		Waypoint randomWaypoint = availableWaypoints[UnityEngine.Random.Range(0, availableWaypoints.Count)];
 		randomWaypoint.npc = npc;
 		return randomWaypoint;
 	}

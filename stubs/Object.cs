@@ -59,6 +59,7 @@ namespace UnityEngine
 		public bool activeSelf { get; private set; } = true;
 		internal bool activeInHierarchy => activeSelf && !destroyed && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+		public Collider collider => GetComponent<Collider>();
 		public Animation animation => GetComponent<Animation>();
 
 		public void SetActive(bool value) { activeSelf = value; }
@@ -99,6 +100,7 @@ namespace UnityEngine
 		public string tag => gameObject.tag;
 		public AudioSource audio => GetComponent<AudioSource>();
 		public Rigidbody rigidbody => GetComponent<Rigidbody>();
+		public Collider collider => GetComponent<Collider>();
 		public GUIText guiText => GetComponent<GUIText>();
 		public GUITexture guiTexture => GetComponent<GUITexture>();
 

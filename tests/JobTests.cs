@@ -160,9 +160,11 @@ public class JobTests
 		game.Stand(place + new Vector3(0, 0, place.z > 0 ? -2 : 2));
 		House.Look(game.house, place);
 		game.Press(KeyCode.E);
+		game.Press(KeyCode.E);
 		game.Run(1);
 		Assert.DoesNotContain(weapon, Engine.objects);
-		Assert.Contains("sound: PlayerCamera plays found", game.Output);
+		Assert.Equal(1, game.Count("sound: PlayerCamera plays found"));
+		Assert.DoesNotContain("Error", game.Output);
 		Assert.Contains("You found the murder weapon!", game.Output);
 		Assert.InRange(game.Get<GUIText>("WeaponFound").color.a, 0.01f, 0.99f);
 		Assert.EndsWith("\nMurder weapon: " + weapon.GetComponent<Weapon>().weaponName, game.Get<GUIText>("Notebook").text);
@@ -333,7 +335,11 @@ public class JobTests
 	public void NoWaypointsLogsAnError()
 	{
 		Game game = new Game();
-		for (int i = 0; i < 6; i++) game.house["Waypoint" + i].SetActive(false);
+		for (int i = 1; i < 6; i++) game.house["Waypoint" + i].SetActive(false);
+		game.Run(0.04f);
+		Assert.DoesNotContain("Error", game.Output);
+		game.house["Waypoint0"].SetActive(false);
+		WaypointCollection.instance.recollectWaypoints = true;
 		game.Run(0.04f);
 		Assert.Contains("Error: Too few waypoints available", game.Output);
 	}
