@@ -20,9 +20,9 @@ public class SpeechRandomGenerator : MonoBehaviour {
 	void Awake() {
 		if (Application.isPlaying) {
 			ClearNpcSpeechAssignments();
-			RumbleWeapons();
+			ShuffleWeapons();
 			SpawnMurderWeapon();
-			RumbleRooms();
+			ShuffleRooms();
 			SetDeadBodyPosition();
 			SetNpcsAroundDeadBody();
 			ChooseRandomSpeeches();
@@ -54,7 +54,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 	/// Shuffles weapons in place by drawing without replacement, so weapons[0] becomes the murder
 	/// weapon.
 	/// </summary>
-	void RumbleWeapons () {
+	void ShuffleWeapons () {
 		List<GameObject> weaponsList = new List<GameObject>();
 		foreach (GameObject weapon in weapons) {
 			weaponsList.Add(weapon);
@@ -78,7 +78,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 		Instantiate(weapons[0], currentSpawnPoint.transform.position, weapons[0].transform.rotation);
 	}
 	
-	void RumbleRooms () {
+	void ShuffleRooms () {
 		List<Room> roomsList = new List<Room>();
 		
 		foreach (Room room in FindObjectsOfType(typeof(Room))) {
@@ -199,8 +199,8 @@ public class SpeechRandomGenerator : MonoBehaviour {
 		Debug.Log("---Test All---");
 		numberOfFailures += TestOnlyOneMurderer();
 		ClearNpcSpeechAssignments();
-		RumbleWeapons();
-		RumbleRooms();
+		ShuffleWeapons();
+		ShuffleRooms();
 		ChooseRandomSpeeches();
 		for (int voiceId = 0; voiceId < soundDatabase.voices.Length; voiceId++) 
 		{
