@@ -69,8 +69,8 @@ public class SpeechRandomGenerator : MonoBehaviour {
 	void SpawnMurderWeapon () {
 		List<WeaponSpawnPoint> spawnPoints = new List<WeaponSpawnPoint>();
 	
-		foreach (WeaponSpawnPoint useableObject in FindObjectsOfType(typeof(WeaponSpawnPoint))) {
-			spawnPoints.Add(useableObject);
+		foreach (WeaponSpawnPoint spawnPoint in FindObjectsOfType(typeof(WeaponSpawnPoint))) {
+			spawnPoints.Add(spawnPoint);
 		}
 		
 		// At least one WeaponSpawnPoint must exist in the scene.
@@ -249,17 +249,17 @@ public class SpeechRandomGenerator : MonoBehaviour {
 
 	int TestOnlyOneMurderer()
 	{
-		int numberOfMurders = 0;
+		int numberOfMurderers = 0;
 		
 		foreach (Speech speech in speeches) 
 		{
 			if (speech.isMurderer) {
-				numberOfMurders++;
+				numberOfMurderers++;
 			}
 		}
 		
-		if (numberOfMurders != 1) {
-			Debug.LogError(numberOfMurders + " murderers specified instead of 1");
+		if (numberOfMurderers != 1) {
+			Debug.LogError(numberOfMurderers + " murderers specified instead of 1");
 			return 1;
 		}
 		
