@@ -135,8 +135,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 			return null;
 		}
 
-		Speech randomSpeech = availableSpeeches[UnityEngine.Random.Range(0, availableSpeeches.Count)];
-		return randomSpeech;
+		return availableSpeeches[UnityEngine.Random.Range(0, availableSpeeches.Count)];
 	}
 	
 	void ChooseRandomSpeeches() 
@@ -273,8 +272,7 @@ public class SpeechRandomGenerator : MonoBehaviour {
 		{
 			// Placeholders are filled first so the check sees the words that will actually be
 			// spoken.
-			string copy = ReplaceStrings(line);
-			if (soundDatabase.TextToSpeech(copy, voiceId) == null)
+			if (soundDatabase.TextToSpeech(ReplaceStrings(line), voiceId) == null)
 			{
 				numberOfFailures++;
 			}
