@@ -1,5 +1,5 @@
 // Stand-in for the pathfinding library's types that src/Pathfinding/, src/IFunnelGraph.cs and
-// src/EventDispatcher.cs name. Nothing calls a member of them, so they stay empty.
+// src/Delegates.cs name. Nothing calls a member of them, so they stay empty.
 namespace Pathfinding
 {
 	public class Node {}
